@@ -25,6 +25,7 @@ namespace Evsanix.DataCapture.Core.Source.Unified.Implementation
                 // Registers native camera to shared camera so that events and listener callbacks
                 // can turn a native source back into the shared Camera.
                 DependencyRegistry<IFrameSource>.Add(PlatformImpl, camera);
+                DependencyRegistry<Camera>.Add(PlatformImpl, camera);
             }
         }        
 
@@ -48,6 +49,7 @@ namespace Evsanix.DataCapture.Core.Source.Unified.Implementation
             if (PlatformImpl != null)
             {
                 DependencyRegistry<IFrameSource>.Add(PlatformImpl, camera);
+                DependencyRegistry<Camera>.Add(PlatformImpl, camera);
             }
         }
 
