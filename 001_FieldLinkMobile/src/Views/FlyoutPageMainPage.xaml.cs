@@ -8,6 +8,12 @@ namespace FieldLinkMobile.Views
 	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class FlyoutPageMainPage : FlyoutPage
 	{
+		public FlyoutPageMainPage()
+		{
+			InitializeComponent();
+			FlyoutPage.ListView.ItemSelected += ListView_ItemSelected;
+		}
+
 		void ListView_ItemSelected(object sender, SelectedItemChangedEventArgs e)
 		{
 			if (e.SelectedItem is FlyoutPageMainPageFlyoutMenuItem item) {

@@ -38,7 +38,12 @@ namespace FieldLinkMobile.Views
         }
 
         private async void tbiBackToScan_Clicked(object sender, EventArgs e)
-        {               
+        {
+            ScannerPage scannerPage = new ScannerPage();
+            scannerPage.Disappearing += OnScannerPage_Disappearing;
+            scannerPage.ChainCode = viewModel.BookSettings[0].ChainCode;
+            scannerPage.StoreNumber = viewModel.BookSettings[0].StoreNumber;
+            await Navigation.PushAsync(scannerPage, true);
         }
 
         protected override bool OnBackButtonPressed()

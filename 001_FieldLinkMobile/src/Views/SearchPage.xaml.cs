@@ -36,6 +36,7 @@ namespace FieldLinkMobile.Views
 
         void sbSearch_Focused(object sender, FocusEventArgs e)
         {
+            performAnimations();
         }
 
         void sbSearch_Unfocused(object sender, FocusEventArgs e)
@@ -102,6 +103,7 @@ namespace FieldLinkMobile.Views
 
             if (selectedChain != null)
             {
+                viewModel.SelectedChain = selectedChain;
                 lvFilteredChains.IsVisible = false;
                 sbSearch.Text = null;
 

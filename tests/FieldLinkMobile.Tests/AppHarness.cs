@@ -1,0 +1,74 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Threading;
+using Android.App;
+using AndroidHost;
+using FieldLinkMobile.Droid;
+using Microsoft.AspNetCore.Builder;
+using Xamarin.Forms;
+using Xunit;
+
+namespace FieldLinkMobile.Tests
+{
+    /// <summary>
+    /// Starts the backend stand-in once, starts the app's main activity on the Android host
+    /// stand-in, and reads what the host writes.
+    /// </summary>
+    internal static class AppHarness
+    {
+        private static readonly Lazy<WebApplication> Backend = new Lazy<WebApplication>(() =>
+        {
+            var backend = BackendApi.Program.Build(new[] { "--Logging:LogLevel:Default=Warning" });
+            backend.StartAsync().GetAwaiter().GetResult();
+            return backend;
+        });
+
+        private static StringWriter output;
+
+        public static HttpClient Api { get; } = new HttpClient { BaseAddress = new Uri("http://127.0.0.1:5080/api/") };
+
+        public static Activity Start()
+        {
+            _ = Backend.Value;
+            output = new StringWriter();
+            Console.SetOut(TextWriter.Synchronized(output));
+            return ActivityLauncher.StartMainActivity(typeof(MainActivity).Assembly);
+        }
+
+        public static string Output => output.ToString();
+
+        public static void WaitFor(Func<bool> condition)
+        {
+            for (var waited = 0; !condition() && waited < 5000; waited += 20)
+            {
+                Thread.Sleep(20);
+            }
+            Assert.True(condition(), "Waited 5 s in vain. Host output:\n" + Output);
+        }
+
+        public static NavigationPage Navigation => (NavigationPage)((FlyoutPage)Application.Current.MainPage).Detail;
+
+        public static T Find<T>(this Element page, string name) => page.FindByName<T>(name);
+
+        public static void Click(this Button button) => ((IButtonController)button).SendClicked();
+
+        public static void Click(this Page page, string toolbarItem) => ((IMenuItemController)page.ToolbarItems.Single(i => i.Text == toolbarItem)).Activate();
+
+        /// <summary>
+        /// The text of every label under <paramref name="element"/>.
+        /// </summary>
+        public static List<string> Labels(this Element element)
+        {
+            var labels = new List<string>();
+            foreach (var child in ((IElementController)element).LogicalChildren)
+            {
+                if (child is Label label) labels.Add(label.Text);
+                labels.AddRange(child.Labels());
+            }
+            return labels;
+        }
+    }
+}
