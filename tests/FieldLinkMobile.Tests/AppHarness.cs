@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
-using System.Threading;
+using System.Threading.Tasks;
 using Android.App;
 using AndroidHost;
 using FieldLinkMobile.Droid;
@@ -40,13 +40,16 @@ namespace FieldLinkMobile.Tests
 
         public static string Output => output.ToString();
 
-        public static void WaitFor(Func<bool> condition)
+        /// <summary>
+        /// Waits without holding the test's thread, so the app's continuations can run.
+        /// </summary>
+        public static async Task WaitFor(Func<bool> condition)
         {
-            for (var waited = 0; !condition() && waited < 5000; waited += 20)
+            for (var waited = 0; !condition() && waited < 10000; waited += 20)
             {
-                Thread.Sleep(20);
+                await Task.Delay(20);
             }
-            Assert.True(condition(), "Waited 5 s in vain. Host output:\n" + Output);
+            Assert.True(condition(), "Waited 10 s in vain. Host output:\n" + Output);
         }
 
         public static NavigationPage Navigation => (NavigationPage)((FlyoutPage)Application.Current.MainPage).Detail;

@@ -27,14 +27,14 @@ namespace FieldLinkMobile.Tests
         private const string OnePlacement = "9781861972712";
 
         [Fact]
-        public void StartShowsTheMenuAndTheSearchPageWithTheChains()
+        public async Task StartShowsTheMenuAndTheSearchPageWithTheChains()
         {
             var activity = AppHarness.Start();
 
             var main = Assert.IsType<FlyoutPageMainPage>(Application.Current.MainPage);
             var search = Assert.IsType<SearchPage>(AppHarness.Navigation.CurrentPage);
             var picker = search.Find<Picker>("pickChains");
-            AppHarness.WaitFor(() => picker.Items.Count == 3);
+            await AppHarness.WaitFor(() => picker.Items.Count == 3);
             Assert.Equal(new[] { "Booknook", "Pageturners", "Reading Corner" }, picker.Items);
             Assert.Contains("[page] SearchPage", AppHarness.Output);
             Assert.False(activity.IsFinishing);
@@ -48,7 +48,7 @@ namespace FieldLinkMobile.Tests
             {
                 var activity = AppHarness.Start();
 
-                AppHarness.WaitFor(() => activity.IsFinishing);
+                await AppHarness.WaitFor(() => activity.IsFinishing);
                 Assert.Contains("[alert] Permission Error: An error occured while requesting the required permissions.", AppHarness.Output);
                 var logs = await AppHarness.Api.GetStringAsync("errorlogs");
                 Assert.Contains("\"Method\":\"FieldLinkMobile.App.CheckPermission\"", logs);
@@ -60,7 +60,7 @@ namespace FieldLinkMobile.Tests
         }
 
         [Fact]
-        public void SignInRefusesEmptyAndWrongInputAndOpensTheMenu()
+        public async Task SignInRefusesEmptyAndWrongInputAndOpensTheMenu()
         {
             AppHarness.Start();
             var login = new LoginPage();
@@ -68,15 +68,15 @@ namespace FieldLinkMobile.Tests
 
             login.Find<Entry>("enUserName").Text = "clerk";
             login.Find<Button>("btnSignIn").Click();
-            AppHarness.WaitFor(() => AppHarness.Output.Contains("[alert] Alert: Please enter a user name and password"));
+            await AppHarness.WaitFor(() => AppHarness.Output.Contains("[alert] Alert: Please enter a user name and password"));
             login.Find<Entry>("enPassword").Text = "wrong";
             login.Find<Button>("btnSignIn").Click();
-            AppHarness.WaitFor(() => AppHarness.Output.Contains("[alert] Alert: Invalid user name or password"));
+            await AppHarness.WaitFor(() => AppHarness.Output.Contains("[alert] Alert: Invalid user name or password"));
             Assert.Same(login, Application.Current.MainPage);
 
             login.Find<Entry>("enPassword").Text = "shelf-finder";
             login.Find<Button>("btnSignIn").Click();
-            AppHarness.WaitFor(() => Application.Current.MainPage is FlyoutPageMainPage);
+            await AppHarness.WaitFor(() => Application.Current.MainPage is FlyoutPageMainPage);
         }
 
         [Fact]
@@ -98,15 +98,15 @@ namespace FieldLinkMobile.Tests
         }
 
         [Fact]
-        public void SearchBarListsMatchingChainsAndEitherListSelects()
+        public async Task SearchBarListsMatchingChainsAndEitherListSelects()
         {
-            var search = StartOnSearchPage();
+            var search = await StartOnSearchPage();
             var viewModel = (SearchPageViewModel)search.BindingContext;
             var searchBar = search.Find<SearchBar>("sbSearch");
             var list = search.Find<ListView>("lvFilteredChains");
 
             searchBar.SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, true);
-            AppHarness.WaitFor(() => search.Find<StackLayout>("slSearch").TranslationY == -125);
+            await AppHarness.WaitFor(() => search.Find<StackLayout>("slSearch").TranslationY == -125);
             searchBar.Text = "o";
             Assert.False(list.IsVisible);
             searchBar.Text = "OK";
@@ -123,26 +123,26 @@ namespace FieldLinkMobile.Tests
         }
 
         [Fact]
-        public void ContinueNeedsAChainAndAStoreTheBackendKnows()
+        public async Task ContinueNeedsAChainAndAStoreTheBackendKnows()
         {
-            var search = StartOnSearchPage();
+            var search = await StartOnSearchPage();
             var store = search.Find<Entry>("enStoreNumber");
             var button = search.Find<Button>("btnShowScanner");
 
             store.Text = "12";
             button.Click();
-            AppHarness.WaitFor(() => AppHarness.Output.Contains("[alert] Alert: Please select a Chain and enter a store number"));
+            await AppHarness.WaitFor(() => AppHarness.Output.Contains("[alert] Alert: Please select a Chain and enter a store number"));
             Assert.True(button.IsEnabled);
 
             search.Find<Picker>("pickChains").SelectedIndex = 0;
             store.Text = "99";
             button.Click();
-            AppHarness.WaitFor(() => AppHarness.Output.Contains("[alert] Alert: Invalid chain/store combination"));
-            AppHarness.WaitFor(() => button.IsEnabled);
+            await AppHarness.WaitFor(() => AppHarness.Output.Contains("[alert] Alert: Invalid chain/store combination"));
+            await AppHarness.WaitFor(() => button.IsEnabled);
 
             store.Text = "12";
             button.Click();
-            AppHarness.WaitFor(() => AppHarness.Navigation.CurrentPage is SplitViewPage);
+            await AppHarness.WaitFor(() => AppHarness.Navigation.CurrentPage is SplitViewPage);
             var split = (SplitViewPage)AppHarness.Navigation.CurrentPage;
             Assert.Equal(("BKN", "12"), (split.ChainCode, split.StoreNumber));
         }
@@ -150,19 +150,19 @@ namespace FieldLinkMobile.Tests
         [Fact]
         public async Task ScanningLooksUpTheCodeAndShowsThePlacements()
         {
-            var search = StartOnSearchPage();
+            var search = await StartOnSearchPage();
             var split = new SplitViewPage { ChainCode = "BKN", StoreNumber = "12" };
             await search.Navigation.PushAsync(split);
             var viewModel = (SplitViewPageViewModel)split.BindingContext;
             Assert.Equal(FrameSourceState.On, Camera.GetDefaultCamera().CurrentState);
 
             Scan(viewModel, "9780000000002");
-            AppHarness.WaitFor(() => AppHarness.Output.Contains("[alert] Alert: No match was found for BKN 12"));
-            AppHarness.WaitFor(() => viewModel.BarcodeCapture.Enabled);
+            await AppHarness.WaitFor(() => AppHarness.Output.Contains("[alert] Alert: No match was found for BKN 12"));
+            await AppHarness.WaitFor(() => viewModel.BarcodeCapture.Enabled);
             Assert.False(viewModel.IsResultsListVisible);
 
             Scan(viewModel, TwoPlacements);
-            AppHarness.WaitFor(() => viewModel.IsResultsListVisible);
+            await AppHarness.WaitFor(() => viewModel.IsResultsListVisible);
             Assert.False(viewModel.BarcodeCapture.Enabled);
             Assert.False(split.Find<AbsoluteLayout>("scannerLayout").IsVisible);
             Assert.Equal(new[] { "Fiction Wall", "Front Table" }, ((IEnumerable<BookSetting>)split.Find<ListView>("listResults").ItemsSource).Select(b => b.FixtureName));
@@ -184,7 +184,7 @@ namespace FieldLinkMobile.Tests
         [Fact]
         public async Task ResultsPageScansAgainAndSearchesAgain()
         {
-            var search = StartOnSearchPage();
+            var search = await StartOnSearchPage();
             var placement = new BookSetting { WasBookFound = true, Title = "A Year of Small Gardens", FixtureName = "Home and Garden", ChainCode = "BKN", StoreNumber = "12" };
             var results = new ScanResultsPage(new List<BookSetting> { placement });
             await search.Navigation.PushAsync(results);
@@ -192,27 +192,27 @@ namespace FieldLinkMobile.Tests
             Assert.Contains("Home and Garden", results.Labels());
             Assert.False(viewModel.DisplayMultipleAlert);
 
-            var scanner = ScanAgain(results);
+            var scanner = await ScanAgain(results);
             Assert.Equal(("BKN", "12"), (scanner.ChainCode, scanner.StoreNumber));
             scanner.Find<Button>("btnCancelScan").Click();
-            AppHarness.WaitFor(() => AppHarness.Navigation.CurrentPage == results);
+            await AppHarness.WaitFor(() => AppHarness.Navigation.CurrentPage == results);
             Assert.Same(placement, viewModel.BookSettings.Single());
 
-            scanner = ScanAgain(results);
+            scanner = await ScanAgain(results);
             scanner.ScannerResult = TwoPlacements;
             await search.Navigation.PopAsync();
-            AppHarness.WaitFor(() => viewModel.DisplayMultipleAlert);
+            await AppHarness.WaitFor(() => viewModel.DisplayMultipleAlert);
             Assert.Equal(2, viewModel.BookSettings.Count);
 
-            scanner = ScanAgain(results);
+            scanner = await ScanAgain(results);
             scanner.ScannerResult = "9780000000002";
             await search.Navigation.PopAsync();
-            AppHarness.WaitFor(() => AppHarness.Navigation.CurrentPage is ScannerPage again && again != scanner);
+            await AppHarness.WaitFor(() => AppHarness.Navigation.CurrentPage is ScannerPage again && again != scanner);
             Assert.Contains("[alert] Alert: No match was found for BKN 12", AppHarness.Output);
 
             await search.Navigation.PopAsync();
             results.Click("Search Again");
-            AppHarness.WaitFor(() => AppHarness.Navigation.CurrentPage == search);
+            await AppHarness.WaitFor(() => AppHarness.Navigation.CurrentPage == search);
         }
 
         [Fact]
@@ -235,18 +235,18 @@ namespace FieldLinkMobile.Tests
             Assert.Equal(BarcodeCaptureOverlayStyle.Frame, overlay.Style);
         }
 
-        private static SearchPage StartOnSearchPage()
+        private static async Task<SearchPage> StartOnSearchPage()
         {
             AppHarness.Start();
             var search = (SearchPage)AppHarness.Navigation.CurrentPage;
-            AppHarness.WaitFor(() => search.Find<Picker>("pickChains").Items.Count == 3);
+            await AppHarness.WaitFor(() => search.Find<Picker>("pickChains").Items.Count == 3);
             return search;
         }
 
-        private static ScannerPage ScanAgain(ScanResultsPage results)
+        private static async Task<ScannerPage> ScanAgain(ScanResultsPage results)
         {
             results.Click("Scan Again");
-            AppHarness.WaitFor(() => AppHarness.Navigation.CurrentPage is ScannerPage);
+            await AppHarness.WaitFor(() => AppHarness.Navigation.CurrentPage is ScannerPage);
             return (ScannerPage)AppHarness.Navigation.CurrentPage;
         }
 
