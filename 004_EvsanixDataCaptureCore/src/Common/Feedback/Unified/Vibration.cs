@@ -24,10 +24,6 @@ namespace Evsanix.DataCapture.Core.Common.Feedback.Unified
 
         public static Vibration DefaultVibration => new Vibration(VibrationAbstract.Type.Default);
 
-        public static Vibration SelectionHapticFeedback => new Vibration(VibrationAbstract.Type.SelectionHaptic);
-
-        public static Vibration SuccessHapticFeedback => new Vibration(VibrationAbstract.Type.SuccessHaptic);
-
         internal VibrationAbstract Current => implementation ?? throw ArgumentValidation.NotImplementedInReferenceAssembly();
     }
 }
