@@ -44,11 +44,6 @@ namespace Evsanix.DataCapture.Barcode.Selection.Capture
         public PointWithUnit? PointOfInterest { get; set; }
 
         /// <summary>
-        /// Whether tap selection froze the camera on a set of codes.
-        /// </summary>
-        public bool Frozen { get; set; }
-
-        /// <summary>
         /// The listeners the mode tells of its selections, in the order they were added.
         /// </summary>
         public IReadOnlyList<IBarcodeSelectionListener> Listeners => listeners;
@@ -68,7 +63,13 @@ namespace Evsanix.DataCapture.Barcode.Selection.Capture
 
         public void Reset() => Session.Reset();
 
-        public void UnfreezeCamera() => Frozen = false;
+        /// <summary>
+        /// Tap selection freezes the camera on a frame; the stand-in camera has none, so there is
+        /// nothing to unfreeze.
+        /// </summary>
+        public void UnfreezeCamera()
+        {
+        }
     }
 
     public class BarcodeSelectionSettings : Data.BarcodeModeSettings
