@@ -104,6 +104,8 @@ namespace FieldLinkMobile.Tests
             var viewModel = (SearchPageViewModel)search.BindingContext;
             var searchBar = search.Find<SearchBar>("sbSearch");
             var list = search.Find<ListView>("lvFilteredChains");
+            var picker = search.Find<Picker>("pickChains");
+            picker.SelectedIndex = 1;
 
             searchBar.SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, true);
             await AppHarness.WaitFor(() => search.Find<StackLayout>("slSearch").TranslationY == -125);
@@ -115,10 +117,11 @@ namespace FieldLinkMobile.Tests
 
             list.SelectedItem = list.ItemsSource.Cast<Chain>().Single();
             Assert.Equal("BKN", viewModel.SelectedChain.Code);
+            Assert.Same(viewModel.SelectedChain, picker.SelectedItem);
             Assert.False(list.IsVisible);
             Assert.Null(searchBar.Text);
 
-            search.Find<Picker>("pickChains").SelectedIndex = 1;
+            picker.SelectedIndex = 1;
             Assert.Equal("PGT", viewModel.SelectedChain.Code);
         }
 

@@ -103,7 +103,7 @@ namespace FieldLinkMobile.Views
 
             if (selectedChain != null)
             {
-                viewModel.SelectedChain = selectedChain;
+                pickChains.SelectedItem = selectedChain;
                 lvFilteredChains.IsVisible = false;
                 sbSearch.Text = null;
 
