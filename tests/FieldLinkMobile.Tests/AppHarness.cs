@@ -28,7 +28,7 @@ namespace FieldLinkMobile.Tests
 
         private static StringWriter output;
 
-        public static HttpClient Api { get; } = new HttpClient { BaseAddress = new Uri("http://127.0.0.1:5080/api/") };
+        public static HttpClient Api { get; } = new HttpClient { BaseAddress = new Uri(Backend.Value.Configuration["Api:BaseUrl"]) };
 
         public static Activity Start()
         {

@@ -41,7 +41,7 @@ namespace Evsanix.DataCapture.Core.Capture
         /// <summary>
         /// No licence is accepted, so there is never any licence information.
         /// </summary>
-        public LicenseInfo LicenseInfo => Status.Valid ? new LicenseInfo() : null;
+        public LicenseInfo LicenseInfo => null;
 
         public string DeviceName { get; }
 
