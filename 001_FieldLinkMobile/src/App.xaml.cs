@@ -24,9 +24,9 @@ namespace FieldLinkMobile
             // CheckPermissions resolves IErrorLogDataStore.
             RegisterDataStores();
 
-            // Convert.ToBoolean treats a null setting as false and opens the flyout page, but a
-            // value other than "true" or "false" (any case) throws here.
-            if (Convert.ToBoolean(AppSettingsManager.Settings["RequireAuthentication"]))
+            // A setting that is missing, unreadable or other than "true" or "false" (any case)
+            // counts as false and opens the flyout page.
+            if (bool.TryParse(AppSettingsManager.Settings["RequireAuthentication"], out bool requireAuthentication) && requireAuthentication)
             {
                 MainPage = new LoginPage();
             }

@@ -19,20 +19,28 @@ namespace FieldLinkMobile.Tests
     /// </summary>
     internal static class AppHarness
     {
-        private static readonly Lazy<WebApplication> Backend = new Lazy<WebApplication>(() =>
-        {
-            var backend = BackendApi.Program.Build(new[] { "--Logging:LogLevel:Default=Warning" });
-            backend.StartAsync().GetAwaiter().GetResult();
-            return backend;
-        });
+        private static WebApplication backend;
 
         private static StringWriter output;
 
-        public static HttpClient Api { get; } = new HttpClient { BaseAddress = new Uri(Backend.Value.Configuration["Api:BaseUrl"]) };
+        public static HttpClient Api { get; } = new HttpClient { BaseAddress = new Uri(Backend.Configuration["Api:BaseUrl"]) };
+
+        private static WebApplication Backend
+        {
+            get
+            {
+                if (backend == null)
+                {
+                    backend = BackendApi.Program.Build(new[] { "--Logging:LogLevel:Default=Warning" });
+                    backend.StartAsync().GetAwaiter().GetResult();
+                }
+                return backend;
+            }
+        }
 
         public static Activity Start()
         {
-            _ = Backend.Value;
+            _ = Backend;
             output = new StringWriter();
             Console.SetOut(TextWriter.Synchronized(output));
             return ActivityLauncher.StartMainActivity(typeof(MainActivity).Assembly);
@@ -50,6 +58,25 @@ namespace FieldLinkMobile.Tests
                 await Task.Delay(20);
             }
             Assert.True(condition(), "Waited 10 s in vain. Host output:\n" + Output);
+        }
+
+        /// <summary>
+        /// Runs <paramref name="action"/> with the backend stopped, as on a device without a
+        /// network, then starts it again.
+        /// </summary>
+        public static async Task WithoutBackend(Func<Task> action)
+        {
+            await backend.StopAsync();
+            await backend.DisposeAsync();
+            backend = null;
+            try
+            {
+                await action();
+            }
+            finally
+            {
+                _ = Backend;
+            }
         }
 
         public static NavigationPage Navigation => (NavigationPage)((FlyoutPage)Application.Current.MainPage).Detail;

@@ -1,5 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using AndroidHost;
 using Evsanix.DataCapture.Barcode.UI.Unified;
@@ -38,6 +41,19 @@ namespace FieldLinkMobile.Tests
             Assert.Equal(new[] { "Booknook", "Pageturners", "Reading Corner" }, picker.Items);
             Assert.Contains("[page] SearchPage", AppHarness.Output);
             Assert.False(activity.IsFinishing);
+
+            // A settings file that cannot be read leaves every setting empty: the menu opens.
+            var settings = typeof(App).Assembly.GetType("FieldLinkMobile.AppSettingsManager").GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static);
+            var readable = settings.GetValue(null);
+            settings.SetValue(null, RuntimeHelpers.GetUninitializedObject(settings.FieldType));
+            try
+            {
+                Assert.IsType<FlyoutPageMainPage>(new App().MainPage);
+            }
+            finally
+            {
+                settings.SetValue(null, readable);
+            }
         }
 
         [Fact]
@@ -138,12 +154,24 @@ namespace FieldLinkMobile.Tests
             Assert.True(button.IsEnabled);
 
             search.Find<Picker>("pickChains").SelectedIndex = 0;
+            store.Text = "twelve";
+            button.Click();
+            await AppHarness.WaitFor(() => Regex.Matches(AppHarness.Output, "Please select a Chain and enter a store number").Count == 2);
+            Assert.True(button.IsEnabled);
+
             store.Text = "99";
             button.Click();
             await AppHarness.WaitFor(() => AppHarness.Output.Contains("[alert] Alert: Invalid chain/store combination"));
             await AppHarness.WaitFor(() => button.IsEnabled);
 
             store.Text = "12";
+            await AppHarness.WithoutBackend(async () =>
+            {
+                button.Click();
+                await AppHarness.WaitFor(() => AppHarness.Output.Contains("[alert] Alert: An error occurred while validating the chain/store combination."));
+            });
+            await AppHarness.WaitFor(() => button.IsEnabled);
+
             button.Click();
             await AppHarness.WaitFor(() => AppHarness.Navigation.CurrentPage is SplitViewPage);
             var split = (SplitViewPage)AppHarness.Navigation.CurrentPage;
@@ -163,6 +191,13 @@ namespace FieldLinkMobile.Tests
             await AppHarness.WaitFor(() => AppHarness.Output.Contains("[alert] Alert: No match was found for BKN 12"));
             await AppHarness.WaitFor(() => viewModel.BarcodeCapture.Enabled);
             Assert.False(viewModel.IsResultsListVisible);
+
+            await AppHarness.WithoutBackend(async () =>
+            {
+                Scan(viewModel, TwoPlacements);
+                await AppHarness.WaitFor(() => AppHarness.Output.Contains("[alert] Alert: An error occurred while retrieving book information."));
+            });
+            await AppHarness.WaitFor(() => viewModel.BarcodeCapture.Enabled);
 
             Scan(viewModel, TwoPlacements);
             await AppHarness.WaitFor(() => viewModel.IsResultsListVisible);
@@ -195,6 +230,11 @@ namespace FieldLinkMobile.Tests
             Assert.Contains("Home and Garden", results.Labels());
             Assert.False(viewModel.DisplayMultipleAlert);
 
+            await search.Navigation.PushAsync(new ScanResultsPage(new List<BookSetting> { placement }));
+            AppHarness.Navigation.SendBackButtonPressed();
+            await Task.Delay(200);
+            Assert.Same(results, AppHarness.Navigation.CurrentPage);
+
             var scanner = await ScanAgain(results);
             Assert.Equal(("BKN", "12"), (scanner.ChainCode, scanner.StoreNumber));
             scanner.Find<Button>("btnCancelScan").Click();
@@ -205,6 +245,15 @@ namespace FieldLinkMobile.Tests
             scanner.ScannerResult = TwoPlacements;
             await search.Navigation.PopAsync();
             await AppHarness.WaitFor(() => viewModel.DisplayMultipleAlert);
+            Assert.Equal(2, viewModel.BookSettings.Count);
+
+            scanner = await ScanAgain(results);
+            scanner.ScannerResult = OnePlacement;
+            await AppHarness.WithoutBackend(async () =>
+            {
+                await search.Navigation.PopAsync();
+                await AppHarness.WaitFor(() => AppHarness.Output.Contains("[alert] Alert: An error occurred while retrieving book information."));
+            });
             Assert.Equal(2, viewModel.BookSettings.Count);
 
             scanner = await ScanAgain(results);

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
@@ -10,6 +11,8 @@ using Evsanix.DataCapture.Core.Data.Unified;
 using Evsanix.DataCapture.Core.Source.Unified;
 using Evsanix.DataCapture.Core.UI.Unified;
 using FieldLinkMobile.Models;
+using FieldLinkMobile.Services;
+using Xamarin.Forms;
 
 namespace FieldLinkMobile.ViewModels
 {
@@ -81,7 +84,8 @@ namespace FieldLinkMobile.ViewModels
         }
 
         /// <summary>
-        /// Scanning pauses while the code is looked up; it goes on when nothing matches.
+        /// Scanning pauses while the code is looked up; it goes on when nothing matches or the
+        /// lookup fails.
         /// </summary>
         public async void OnBarcodeScanned(BarcodeCapture barcodeCapture, BarcodeCaptureSession session, IFrameData frameData)
         {
@@ -90,7 +94,19 @@ namespace FieldLinkMobile.ViewModels
             BarcodeCapture.Enabled = false;
 
             var request = new StoreFixtureTitleRequest { RetailerID = ChainCode, LocationID = StoreNumber, ItemNumber = barcode.Data };
-            var bookSettings = (await GetBookSettings(request, CancellationToken.None))?.ToList();
+            List<BookSetting> bookSettings;
+            try
+            {
+                bookSettings = (await GetBookSettings(request, CancellationToken.None))?.ToList();
+            }
+            catch (Exception ex)
+            {
+                await UserDialogs.Instance.AlertAsync("An error occurred while retrieving book information.", "Alert");
+                _ = DependencyService.Get<IErrorLogDataStore>().LogErrorAsync(new ErrorLog { Exception = ex.Message, InnerException = ex.InnerException?.Message, StackTrace = ex.StackTrace, Method = "FieldLinkMobile.ViewModels.SplitViewPageViewModel.OnBarcodeScanned" });
+                BarcodeCapture.Enabled = true;
+                return;
+            }
+
             if (bookSettings == null || bookSettings.Count == 0)
             {
                 await UserDialogs.Instance.AlertAsync("No match was found for " + request.RetailerID + " " + request.LocationID, "Alert");

@@ -7,6 +7,7 @@ using System.Threading.Tasks;
 using Acr.UserDialogs;
 
 using FieldLinkMobile.Models;
+using FieldLinkMobile.Services;
 using FieldLinkMobile.ViewModels;
 
 using Xamarin.Essentials;
@@ -49,7 +50,7 @@ namespace FieldLinkMobile.Views
         protected override bool OnBackButtonPressed()
         {           
             base.Navigation.PopAsync();
-            return base.OnBackButtonPressed();
+            return true;
         }
 
         private async void OnScannerPage_Disappearing(object sender, EventArgs e)
@@ -96,8 +97,10 @@ namespace FieldLinkMobile.Views
                     viewModel.DisplayMultipleAlert = bookSettings.Count() > 1;
                 }                
             }
-            catch (Exception)
+            catch (Exception ex)
             {                
+                await DisplayAlert("Alert", "An error occurred while retrieving book information.", "OK");
+                _ = DependencyService.Get<IErrorLogDataStore>().LogErrorAsync(new ErrorLog { Exception = ex.Message, InnerException = ex.InnerException?.Message, StackTrace = ex.StackTrace, Method = "FieldLinkMobile.Views.ScanResultsPage.getBookSetting" });
             }
             finally
             {

@@ -4,6 +4,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Acr.UserDialogs;
 using FieldLinkMobile.Models;
+using FieldLinkMobile.Services;
 using FieldLinkMobile.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -133,12 +134,24 @@ namespace FieldLinkMobile.Views
                 //validate store number against chain
                 var req = new ChainStoreValidateRequest();
                 req.ChainCode = viewModel.SelectedChain.Code;
-                // Convert.ToInt32 throws on text that is not a whole number or is outside the
-                // Int32 range; this handler has no catch, so such input is not reported to the
-                // user.
+                // ValidateRequiredInput has already refused text that is not a whole number in the
+                // Int32 range.
                 req.StoreNumber = Convert.ToInt32(enStoreNumber.Text);
 
-                if (await this.viewModel.ValidateChainStore(req, CancellationToken.None))
+                bool isValidChainStore;
+                try
+                {
+                    isValidChainStore = await this.viewModel.ValidateChainStore(req, CancellationToken.None);
+                }
+                catch (Exception)
+                {
+                    UserDialogs.Instance.HideLoading();
+                    btnShowScanner.IsEnabled = true;
+                    await DisplayAlert("Alert", "An error occurred while validating the chain/store combination.", "OK");
+                    return;
+                }
+
+                if (isValidChainStore)
                 { //valid chain/store combination
                     // The store number is passed on as the entered text rather than the parsed
                     // integer, so leading zeros or spaces reach the next page unchanged.
@@ -167,7 +180,7 @@ namespace FieldLinkMobile.Views
         {
             bool isValid = true;
             
-            if (viewModel.SelectedChain == null || string.IsNullOrWhiteSpace(enStoreNumber.Text))
+            if (viewModel.SelectedChain == null || string.IsNullOrWhiteSpace(enStoreNumber.Text) || !int.TryParse(enStoreNumber.Text, out _))
             {
                 await DisplayAlert("Alert", "Please select a Chain and enter a store number", "Ok");
                 isValid = false;
@@ -231,8 +244,10 @@ namespace FieldLinkMobile.Views
                 ScanResultsPage scanResultsPage = new ScanResultsPage(bookSettings.ToList());
                 await Navigation.PushAsync(scanResultsPage);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                await DisplayAlert("Alert", "An error occurred while retrieving book information.", "OK");
+                _ = DependencyService.Get<IErrorLogDataStore>().LogErrorAsync(new ErrorLog { Exception = ex.Message, InnerException = ex.InnerException?.Message, StackTrace = ex.StackTrace, Method = "FieldLinkMobile.Views.SearchPage.getBookSetting" });
             }
             finally
             {
