@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
@@ -10,7 +11,7 @@ using Xamarin.Forms;
 namespace FieldLinkMobile.ViewModels
 {
     /// <summary>
-    /// Change notification, the busy flag and the book lookup that the pages share.
+    /// Change notification, the busy flag, the book lookup and its error log that the pages share.
     /// </summary>
     public class BaseViewModel : INotifyPropertyChanged
     {
@@ -32,6 +33,15 @@ namespace FieldLinkMobile.ViewModels
         public Task<IEnumerable<BookSetting>> GetBookSettings(StoreFixtureTitleRequest request, CancellationToken cancellationToken)
         {
             return DependencyService.Get<BookSettingDataStore>().GetBookSettingsAsync(request, cancellationToken);
+        }
+
+        /// <summary>
+        /// Sends the error to the backend's log without waiting: a failed lookup usually means
+        /// the backend can't be reached, and the log call would fail the same way.
+        /// </summary>
+        public void LogError(Exception exception, string method)
+        {
+            _ = DependencyService.Get<IErrorLogDataStore>().LogErrorAsync(new ErrorLog { Exception = exception.Message, InnerException = exception.InnerException?.Message, StackTrace = exception.StackTrace, Method = method });
         }
 
         protected bool SetProperty<T>(ref T field, T value, [CallerMemberName] string propertyName = "")

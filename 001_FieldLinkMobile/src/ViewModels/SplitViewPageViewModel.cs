@@ -11,8 +11,6 @@ using Evsanix.DataCapture.Core.Data.Unified;
 using Evsanix.DataCapture.Core.Source.Unified;
 using Evsanix.DataCapture.Core.UI.Unified;
 using FieldLinkMobile.Models;
-using FieldLinkMobile.Services;
-using Xamarin.Forms;
 
 namespace FieldLinkMobile.ViewModels
 {
@@ -102,7 +100,7 @@ namespace FieldLinkMobile.ViewModels
             catch (Exception ex)
             {
                 await UserDialogs.Instance.AlertAsync("An error occurred while retrieving book information.", "Alert");
-                _ = DependencyService.Get<IErrorLogDataStore>().LogErrorAsync(new ErrorLog { Exception = ex.Message, InnerException = ex.InnerException?.Message, StackTrace = ex.StackTrace, Method = "FieldLinkMobile.ViewModels.SplitViewPageViewModel.OnBarcodeScanned" });
+                LogError(ex, "FieldLinkMobile.ViewModels.SplitViewPageViewModel.OnBarcodeScanned");
                 BarcodeCapture.Enabled = true;
                 return;
             }

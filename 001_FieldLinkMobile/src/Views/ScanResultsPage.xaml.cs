@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using Acr.UserDialogs;
 
 using FieldLinkMobile.Models;
-using FieldLinkMobile.Services;
 using FieldLinkMobile.ViewModels;
 
 using Xamarin.Essentials;
@@ -100,7 +99,7 @@ namespace FieldLinkMobile.Views
             catch (Exception ex)
             {                
                 await DisplayAlert("Alert", "An error occurred while retrieving book information.", "OK");
-                _ = DependencyService.Get<IErrorLogDataStore>().LogErrorAsync(new ErrorLog { Exception = ex.Message, InnerException = ex.InnerException?.Message, StackTrace = ex.StackTrace, Method = "FieldLinkMobile.Views.ScanResultsPage.getBookSetting" });
+                viewModel.LogError(ex, "FieldLinkMobile.Views.ScanResultsPage.getBookSetting");
             }
             finally
             {

@@ -4,7 +4,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Acr.UserDialogs;
 using FieldLinkMobile.Models;
-using FieldLinkMobile.Services;
 using FieldLinkMobile.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -247,7 +246,7 @@ namespace FieldLinkMobile.Views
             catch (Exception ex)
             {
                 await DisplayAlert("Alert", "An error occurred while retrieving book information.", "OK");
-                _ = DependencyService.Get<IErrorLogDataStore>().LogErrorAsync(new ErrorLog { Exception = ex.Message, InnerException = ex.InnerException?.Message, StackTrace = ex.StackTrace, Method = "FieldLinkMobile.Views.SearchPage.getBookSetting" });
+                viewModel.LogError(ex, "FieldLinkMobile.Views.SearchPage.getBookSetting");
             }
             finally
             {
