@@ -11,11 +11,11 @@ namespace Evsanix.DataCapture.Barcode.Selection.Capture.Unified.Implementation
     {
         public Barcode.Selection.Capture.BarcodeSelectionAutoSelectionStrategy PlatformImpl { get; private set; }
 
-        public BarcodeSelectionAutoSelectionStrategyImplementation(BarcodeSelectionAutoSelectionStrategy barcodeSelectionManualSelectionStrategy) : base()
+        public BarcodeSelectionAutoSelectionStrategyImplementation(BarcodeSelectionAutoSelectionStrategy barcodeSelectionAutoSelectionStrategy) : base()
         {
             PlatformImpl = new Barcode.Selection.Capture.BarcodeSelectionAutoSelectionStrategy();
-            DependencyRegistry<IBarcodeSelectionStrategy>.Add(PlatformImpl, barcodeSelectionManualSelectionStrategy); 
-            DependencyRegistry<Barcode.Selection.Capture.IBarcodeSelectionStrategy>.Add(barcodeSelectionManualSelectionStrategy, PlatformImpl);
+            DependencyRegistry<IBarcodeSelectionStrategy>.Add(PlatformImpl, barcodeSelectionAutoSelectionStrategy); 
+            DependencyRegistry<Barcode.Selection.Capture.IBarcodeSelectionStrategy>.Add(barcodeSelectionAutoSelectionStrategy, PlatformImpl);
         }
     }
 }
