@@ -37,20 +37,19 @@ namespace Evsanix.DataCapture.Barcode.Selection.Feedback.Unified.Implementation
             {
                 // Reuses the unified wrapper already registered for this platform feedback, so
                 // repeated reads return the same object instead of a new wrapper each time.
-                if (!DependencyRegistry<Feedback>.TryGet(PlatformImpl.Selection, out Feedback i))
+                if (!DependencyRegistry<Feedback>.TryGet(PlatformImpl.Selection, out Feedback feedback))
                 {
                     // The wrapper made here is not registered, so a later read builds another one
                     // until the setter registers a pair.
-                    i = FeedbackFactory.Create(PlatformImpl.Selection);
+                    feedback = FeedbackFactory.Create(PlatformImpl.Selection);
                 }
-                return i;
+                return feedback;
             }
             set
             {
                 // The platform feedback must be found through the registry first; the unified
                 // value carries no platform object of its own.
-                var s = DependencyRegistry<Core.Common.Feedback.Feedback>.Get(value);
-                PlatformImpl.Selection = s;
+                PlatformImpl.Selection = DependencyRegistry<Core.Common.Feedback.Feedback>.Get(value);
                 // Registers the pair after assignment, so the getter returns the very object the
                 // caller set.
                 DependencyRegistry<Feedback>.Add(PlatformImpl.Selection, value);
