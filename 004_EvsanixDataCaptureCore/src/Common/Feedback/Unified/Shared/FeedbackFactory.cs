@@ -16,14 +16,14 @@ namespace Evsanix.DataCapture.Core.Common.Feedback.Unified.Shared
         /// Null vibration or sound is allowed; the null-conditional access passes null to
         /// FeedbackImplementation rather than throwing.
         /// </summary>
-        private static readonly Func<Vibration, Sound, Feedback, FeedbackAbstract> creator_2 =
+        private static readonly Func<Vibration, Sound, Feedback, FeedbackAbstract> creator_with_vibration_and_sound =
             (vibration, sound, feedback) => new FeedbackImplementation(vibration?.Current, sound?.Current, feedback);
 
         public virtual bool IsSupported
         {
             // Both creators are static readonly fields set by their initializers, so this is true
             // unless an initializer is changed to leave one of them null.
-            get { return creator != null && creator_2 != null; }
+            get { return creator != null && creator_with_vibration_and_sound != null; }
         }
 
         internal virtual FeedbackAbstract Create(Feedback feedback)
@@ -33,7 +33,7 @@ namespace Evsanix.DataCapture.Core.Common.Feedback.Unified.Shared
 
         internal virtual FeedbackAbstract Create(Vibration vibration, Sound sound, Feedback feedback)
         {
-            return creator_2?.Invoke(vibration, sound, feedback);
+            return creator_with_vibration_and_sound?.Invoke(vibration, sound, feedback);
         }
 
         /// <summary>
