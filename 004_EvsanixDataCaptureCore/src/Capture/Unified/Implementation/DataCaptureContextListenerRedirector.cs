@@ -13,31 +13,31 @@ namespace Evsanix.DataCapture.Core.Capture.Unified.Implementation
     /// </summary>
     internal class DataCaptureContextListenerRedirector : PlatformBase, Capture.IDataCaptureContextListener
     {
-        private readonly IDataCaptureContextListener redirector;
+        private readonly IDataCaptureContextListener listener;
 
         internal DataCaptureContextListenerRedirector(IDataCaptureContextListener listener)
         {
-            redirector = ArgumentValidation.RequireNotNull(listener, nameof(listener));
+            this.listener = ArgumentValidation.RequireNotNull(listener, nameof(listener));
         }
 
         public void OnFrameSourceChanged(Capture.DataCaptureContext context, Source.IFrameSource frameSource)
         {
-            redirector.OnFrameSourceChanged(DependencyRegistry<DataCaptureContext>.Get(context), DependencyRegistry<IFrameSource>.Get(frameSource));
+            listener.OnFrameSourceChanged(DependencyRegistry<DataCaptureContext>.Get(context), DependencyRegistry<IFrameSource>.Get(frameSource));
         }
 
         public void OnModeAdded(Capture.DataCaptureContext context, Capture.DataCaptureMode mode)
         {
-            redirector.OnModeAdded(DependencyRegistry<DataCaptureContext>.Get(context), DependencyRegistry<IDataCaptureMode>.Get(mode));
+            listener.OnModeAdded(DependencyRegistry<DataCaptureContext>.Get(context), DependencyRegistry<IDataCaptureMode>.Get(mode));
         }
 
         public void OnModeRemoved(Capture.DataCaptureContext context, Capture.DataCaptureMode mode)
         {
-            redirector.OnModeRemoved(DependencyRegistry<DataCaptureContext>.Get(context), DependencyRegistry<IDataCaptureMode>.Get(mode));
+            listener.OnModeRemoved(DependencyRegistry<DataCaptureContext>.Get(context), DependencyRegistry<IDataCaptureMode>.Get(mode));
         }
 
         public void OnStatusChanged(Capture.DataCaptureContext context, Common.ContextStatus contextStatus)
         {
-            redirector.OnStatusChanged(DependencyRegistry<DataCaptureContext>.Get(context), new ContextStatus(new ContextStatusImplementation(contextStatus)));
+            listener.OnStatusChanged(DependencyRegistry<DataCaptureContext>.Get(context), new ContextStatus(new ContextStatusImplementation(contextStatus)));
         }
     }
 
@@ -46,21 +46,21 @@ namespace Evsanix.DataCapture.Core.Capture.Unified.Implementation
     /// </summary>
     internal class DataCaptureContextFrameListenerRedirector : PlatformBase, Capture.IDataCaptureContextFrameListener
     {
-        private readonly IDataCaptureContextFrameListener redirector;
+        private readonly IDataCaptureContextFrameListener listener;
 
         internal DataCaptureContextFrameListenerRedirector(IDataCaptureContextFrameListener listener)
         {
-            redirector = listener;
+            this.listener = listener;
         }
 
         public void OnFrameProcessingStarted(Capture.DataCaptureContext context, Data.IFrameData frameData)
         {
-            redirector.OnFrameProcessingStarted(DependencyRegistry<DataCaptureContext>.Get(context), new FrameDataImplementation(frameData));
+            listener.OnFrameProcessingStarted(DependencyRegistry<DataCaptureContext>.Get(context), new FrameDataImplementation(frameData));
         }
 
         public void OnFrameProcessingFinished(Capture.DataCaptureContext context, Data.IFrameData frameData)
         {
-            redirector.OnFrameProcessingFinished(DependencyRegistry<DataCaptureContext>.Get(context), new FrameDataImplementation(frameData));
+            listener.OnFrameProcessingFinished(DependencyRegistry<DataCaptureContext>.Get(context), new FrameDataImplementation(frameData));
         }
     }
 }

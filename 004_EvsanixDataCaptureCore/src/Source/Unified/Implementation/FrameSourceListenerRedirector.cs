@@ -12,33 +12,33 @@ namespace Evsanix.DataCapture.Core.Source.Unified.Implementation
     /// </summary>
     internal class FrameSourceListenerRedirector : PlatformBase, Source.IFrameSourceListener
     {
-        private readonly Unified.IFrameSourceListener redirector;
+        private readonly Unified.IFrameSourceListener listener;
 
         internal FrameSourceListenerRedirector(Unified.IFrameSourceListener listener)
         {
-            redirector = ArgumentValidation.RequireNotNull(listener, nameof(listener));
+            this.listener = ArgumentValidation.RequireNotNull(listener, nameof(listener));
         }
 
         public void OnFrameOutput(Source.IFrameSource source, Data.IFrameData frame)
         {
             // A new shared wrapper is built around the native frame on every callback.
             var frameData = new FrameDataImplementation(frame);
-            redirector.OnFrameOutput(DependencyRegistry<Unified.IFrameSource>.Get(source), frameData);
+            listener.OnFrameOutput(DependencyRegistry<Unified.IFrameSource>.Get(source), frameData);
         }
 
         public void OnObservationStarted(Source.IFrameSource source)
         {
-            redirector.OnObservationStarted(DependencyRegistry<Unified.IFrameSource>.Get(source));
+            listener.OnObservationStarted(DependencyRegistry<Unified.IFrameSource>.Get(source));
         }
 
         public void OnObservationStopped(Source.IFrameSource source)
         {
-            redirector.OnObservationStopped(DependencyRegistry<Unified.IFrameSource>.Get(source));
+            listener.OnObservationStopped(DependencyRegistry<Unified.IFrameSource>.Get(source));
         }
 
         public void OnStateChanged(Source.IFrameSource source, Source.FrameSourceState newState)
         {
-            redirector.OnStateChanged(DependencyRegistry<Unified.IFrameSource>.Get(source), newState.FromNative());
+            listener.OnStateChanged(DependencyRegistry<Unified.IFrameSource>.Get(source), newState.FromNative());
         }
     }
 }

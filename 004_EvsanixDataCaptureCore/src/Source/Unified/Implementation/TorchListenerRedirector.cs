@@ -10,16 +10,16 @@ namespace Evsanix.DataCapture.Core.Source.Unified.Implementation
     /// </summary>
     internal class TorchListenerRedirector : PlatformBase, Source.ITorchListener
     {
-        private Unified.ITorchListener redirector;
+        private Unified.ITorchListener listener;
 
         internal TorchListenerRedirector(Unified.ITorchListener listener)
         {
-            redirector = listener;
+            this.listener = listener;
         }
 
         public void OnTorchStateChanged(Source.TorchState state)
         {
-            redirector.OnTorchStateChanged(state.FromNative());
+            listener.OnTorchStateChanged(state.FromNative());
         }
     }
 }
