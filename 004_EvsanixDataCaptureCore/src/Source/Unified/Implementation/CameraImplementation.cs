@@ -15,7 +15,7 @@ namespace Evsanix.DataCapture.Core.Source.Unified.Implementation
     {
         public Source.Camera PlatformImpl { get; private set; }
 
-        public CameraImplementation(in Camera camera)
+        public CameraImplementation(Camera camera)
         {            
             // PlatformImpl may stay null; members that need it then throw through RequireNotNull,
             // and event add and remove become no-ops.
@@ -29,7 +29,7 @@ namespace Evsanix.DataCapture.Core.Source.Unified.Implementation
             }
         }        
 
-        public CameraImplementation(in Camera camera, CameraSettings settings) : this(camera)
+        public CameraImplementation(Camera camera, CameraSettings settings) : this(camera)
         {
             var cameraSettings = settings?.Current as CameraSettingsImplementation;
             if (cameraSettings != null)
@@ -40,7 +40,7 @@ namespace Evsanix.DataCapture.Core.Source.Unified.Implementation
             }
         }
 
-        public CameraImplementation(in Camera camera, CameraPosition position)
+        public CameraImplementation(Camera camera, CameraPosition position)
         {
             // Built without calling the default-camera constructor, so the native camera here
             // comes only from the requested position.
