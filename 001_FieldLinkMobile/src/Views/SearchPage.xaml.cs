@@ -154,12 +154,12 @@ namespace FieldLinkMobile.Views
                 { //valid chain/store combination
                     // The store number is passed on as the entered text rather than the parsed
                     // integer, so leading zeros or spaces reach the next page unchanged.
-                    SplitViewPage _svp = new SplitViewPage
+                    SplitViewPage splitViewPage = new SplitViewPage
                     {
                         StoreNumber = enStoreNumber.Text,
                         ChainCode = viewModel.SelectedChain.Code
                     };
-                    await Navigation.PushAsync(_svp);
+                    await Navigation.PushAsync(splitViewPage);
                 }
                 else
                 {//invalid chain/store combination
@@ -232,11 +232,11 @@ namespace FieldLinkMobile.Views
 
                     // On no match a fresh scanner page is pushed with the same chain and store,
                     // and it is wired back to this handler so the next scan repeats the lookup.
-                    var _scan = new ScannerPage();
-                    _scan.Disappearing += OnScannerPage_Disappearing;
-                    _scan.ChainCode = request.RetailerID;
-                    _scan.StoreNumber = request.LocationID;
-                    await Navigation.PushAsync(_scan, true);
+                    var scannerPage = new ScannerPage();
+                    scannerPage.Disappearing += OnScannerPage_Disappearing;
+                    scannerPage.ChainCode = request.RetailerID;
+                    scannerPage.StoreNumber = request.LocationID;
+                    await Navigation.PushAsync(scannerPage, true);
                     return;
                 }
 
