@@ -61,7 +61,7 @@ namespace FieldLinkMobile
 
                     if(androidCameraStatus != Xamarin.Essentials.PermissionStatus.Granted)
                     {
-                        var nativeAndroidCameraResult = await Xamarin.Essentials.Permissions.RequestAsync<Xamarin.Essentials.Permissions.Camera>();
+                        await Xamarin.Essentials.Permissions.RequestAsync<Xamarin.Essentials.Permissions.Camera>();
                     }            
 
                     PermissionStatus cameraStatus = await CrossPermissions.Current.CheckPermissionStatusAsync<CameraPermission>();
