@@ -5,7 +5,7 @@
 set -eu
 cd "$(dirname "$0")/.."
 dotnet build FieldLinkMobile.slnx -nologo -v q >/dev/null
-port=$(grep -o '127\.0\.0\.1:[0-9]*' 001_FieldLinkMobile/src/appsettings.json | cut -d: -f2)
+port=$(grep -o '127\.0\.0\.1:[0-9]*' FieldLinkMobile/src/appsettings.json | cut -d: -f2)
 dotnet stubs/BackendApi/bin/Debug/net10.0/BackendApi.dll --Logging:LogLevel:Default=Warning &
 backend=$!
 trap 'kill $backend 2>/dev/null' EXIT
